@@ -90,7 +90,7 @@ public class ScoreManager : MonoBehaviour
             GameplayManager.Instance.GPBestScore_Badge.SetActive(false);
             // Shows one medal at reset, and saving it records at least one star for the current
             // level.
-            enableMedals(0);
+            enableMedals(1);
             Debug.Log("TRIES CALLED ==" + GameplayManager.Instance.NoOfTries.ToString());
         }
     }

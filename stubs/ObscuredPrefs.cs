@@ -1,0 +1,15 @@
+// Replacement for the Anti-Cheat Toolkit's ObscuredPrefs (CodeStage.AntiCheat.ObscuredTypes): it hands
+// each call on to PlayerPrefs and does not obscure anything.
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+    public static class ObscuredPrefs
+    {
+        public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
+
+        public static int GetInt(string key) => PlayerPrefs.GetInt(key);
+
+        public static void SetInt(string key, int value) => PlayerPrefs.SetInt(key, value);
+    }
+}
