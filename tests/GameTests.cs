@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -76,9 +77,10 @@ public class GameTests
     {
         Fresh();
         Do("click EventManager ToggleMusic", "click EventManager ToggleSound");
-        Restart();
         Assert.True(Active("MusicOff") && Active("SoundOff"));
         Assert.False(Active("MusicOn") || Active("SoundOn"));
+        Restart();
+        Assert.True(Active("MusicOff") && Active("SoundOff"));
         Assert.True(Source("Music").mute);
         Do("click EventManager OnClickSettings");
         Assert.False(Source("Sound").isPlaying);
@@ -304,8 +306,10 @@ public class GameTests
     public void UIManagerPanelsAndScenes()
     {
         Play();
+        Do("click GameplayManager Display_GameOver_Panel");
+        Assert.True(Active("GameOverPanel"));
         Do("click GameplayManager Display_GamePaused_Panel");
-        Assert.True(Active("GamePausedPanel"));
+        Assert.True(Active("GamePausedPanel") && !Active("GameOverPanel"));
         Do("click GameplayManager Display_GameOver_Panel");
         Assert.True(Active("GameOverPanel") && !Active("GamePausedPanel"));
         Do("click GameplayManager Hide_GamePaused_Panel");
@@ -329,11 +333,16 @@ public class GameTests
     }
 
     [Fact]
-    public void BillboardShowsOneOfTheThreeAds()
+    public void BillboardShowsTheThreeAdsAtRandom()
     {
         Play();
-        var texture = Obj("Billboard").GetComponent<MeshRenderer>().materials[0].mainTexture;
-        Assert.Contains(texture.name, Enumerable.Range(1, 3).Select(i => "InGameAdsGen/M_1024x512_AdvertisingTexture03_LM_Ad_0" + i));
+        var shown = new HashSet<string>();
+        for (int i = 0; i < 30; i++)
+        {
+            Do("click GameplayManager Restart_Level", "wait 0.1");
+            shown.Add(Obj("Billboard").GetComponent<MeshRenderer>().materials[0].mainTexture.name);
+        }
+        Assert.Equal(Enumerable.Range(1, 3).Select(i => "InGameAdsGen/M_1024x512_AdvertisingTexture03_LM_Ad_0" + i), shown.OrderBy(n => n));
     }
 
     [Fact]
