@@ -10,7 +10,8 @@ public class NinjaMovementScript : MonoBehaviour {
 
 	public GameObject Skater_Boy, Skater_Girl;
 	public float PlayerSpeed;
-	public float JumpSpeed = 10f, Gravity = 30f;
+	[SerializeField]
+	private float jumpSpeed = 10f, gravity = 30f;
 
 	private bool isGrounded = true;
 	private float groundHeight, verticalSpeed;
@@ -26,10 +27,10 @@ public class NinjaMovementScript : MonoBehaviour {
 			ScoreManager.Instance.score_Jump ();
 			isGrounded = false;
 			groundHeight = pos.y;
-			verticalSpeed = JumpSpeed;
+			verticalSpeed = jumpSpeed;
 		}
 		if (!isGrounded) {
-			verticalSpeed -= Gravity * Time.deltaTime;
+			verticalSpeed -= gravity * Time.deltaTime;
 			pos.y += verticalSpeed * Time.deltaTime;
 			if (pos.y <= groundHeight) {
 				pos.y = groundHeight;

@@ -87,11 +87,6 @@ namespace UnityEngine
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class WaitForSeconds
