@@ -2,7 +2,6 @@
 // PlayerPrefs.txt in the working directory, so saved values survive a restart as Unity's do.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine
