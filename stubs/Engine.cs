@@ -34,7 +34,6 @@ namespace UnityEngine
         {
             Objects.Clear();
             routines.Clear();
-            KeysDown.Clear();
             keysNext.Clear();
             Time.timeScale = 1;
             HasQuit = false;
