@@ -349,7 +349,6 @@ public class EventManager : MonoBehaviour {
 	IEnumerator DisableComponent(GameObject go){
 		yield return new WaitForSeconds (0.3f);
 		go.SetActive (false);
-		StopCoroutine ("DisableComponent");
 	}
 
 	void MenuFadeOut () {

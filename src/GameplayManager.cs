@@ -103,6 +103,7 @@ public class GameplayManager : MonoBehaviour {
 		if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Pause) {
 			AudioManager.Instance.PlayButton ();
 			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
+			StopCoroutine ("SetUnityTime");
 			// timeScale is restored before the fade-in, otherwise neither the tweens nor the
 			// delayed deactivation would advance.
 			Time.timeScale = 1;
@@ -206,7 +207,6 @@ public class GameplayManager : MonoBehaviour {
 	IEnumerator DisableComponent(GameObject go){
 		yield return new WaitForSeconds (0.3f);
 		go.SetActive (false);
-		StopCoroutine ("DisableComponent");
 	}
 
 	public void OnClickRetry()

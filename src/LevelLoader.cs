@@ -45,6 +45,7 @@ public class LevelLoader : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             GameEvents.Instance.CurrentScreen = 0;
+            Time.timeScale = 1;
             LoadingScreenManager.LoadScene(2);
         }
     }

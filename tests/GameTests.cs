@@ -274,6 +274,8 @@ public class GameTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Active("PauseFader"));
         Assert.Equal(0f, Obj("PauseScreen").transform.localScale.x);
+        Do("click GameplayManager OnClickPause", "wait 0.1", "click GameplayManager OnClickResume", "wait 0.4");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -330,6 +332,9 @@ public class GameTests
         Do("key Escape", "wait 0.1");
         Assert.Equal(2, Scene);
         Assert.Equal((int)GameEvents.CurScreen.Menu, GameEvents.Instance.CurrentScreen);
+        Play();
+        Do("click GameplayManager OnClickPause", "wait 0.4", "key Escape", "wait 0.1");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
