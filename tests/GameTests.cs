@@ -329,11 +329,9 @@ public class GameTests
     public void EscapeInTheGameReturnsToTheMenu()
     {
         Play();
-        Do("key Escape", "wait 0.1");
+        Do("click GameplayManager OnClickPause", "wait 0.4", "key Escape", "wait 0.1");
         Assert.Equal(2, Scene);
         Assert.Equal((int)GameEvents.CurScreen.Menu, GameEvents.Instance.CurrentScreen);
-        Play();
-        Do("click GameplayManager OnClickPause", "wait 0.4", "key Escape", "wait 0.1");
         Assert.Equal(1f, Time.timeScale);
     }
 
