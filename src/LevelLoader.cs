@@ -44,7 +44,7 @@ public class LevelLoader : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            GameEvents.Instance.CurrentScreen = 0;
+            GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Menu;
             Time.timeScale = 1;
             LoadingScreenManager.LoadScene(2);
         }

@@ -32,7 +32,7 @@ public class ScoreManager : MonoBehaviour
         ScorePopup_PREFAB = Resources.Load("ScorePopup") as GameObject;
         ResetScores();
       // Best score labels are filled only in the gameplay scene and on the gameplay screen.
-      if(GameEvents.Instance.CurrentScreen == 2)
+      if(GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
             if (SceneManager.GetActiveScene().buildIndex == 3)
             {
@@ -49,7 +49,7 @@ public class ScoreManager : MonoBehaviour
     void Update()
     {
         
-        if(GameEvents.Instance.CurrentScreen == 2)
+        if(GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
             if(SceneManager.GetActiveScene().buildIndex == 3)
             {
@@ -63,7 +63,7 @@ public class ScoreManager : MonoBehaviour
         GameplayManager.Instance.GOLevelNo.text =
         GameplayManager.Instance.GPLevelNo.text =
         GameplayManager.Instance.PPLevelNo.text = level;
-        if (GameEvents.Instance.CurrentScreen == 2)
+        if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
         {
             string currentScore = "Current Score: " + (railSlideScore + jumpScore).ToString();
             GameplayManager.Instance.GPCurrentScore.text = GameplayManager.Instance.PPCurrentScore.text =  currentScore;
@@ -110,7 +110,7 @@ public class ScoreManager : MonoBehaviour
         determineMedals();
         // The screen is switched before best score saving so TrackStats skips the live current
         // score labels.
-        GameEvents.Instance.CurrentScreen = 5;
+        GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.LevelCompletion;
         CalculateBestScore();
         // The delay matches the two second ramp effect at level completion.
         Invoke("ShowGameOverPopup", 2.0f);

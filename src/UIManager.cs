@@ -48,7 +48,7 @@ public class UIManager : MonoBehaviour
     {
         // Resetting the screen before loading keeps the gameplay-only UI updates from running in
         // the menu.
-        GameEvents.Instance.CurrentScreen = 0;
+        GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Menu;
         LoadingScreenManager.LoadScene(2);
     }
 }
