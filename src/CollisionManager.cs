@@ -113,7 +113,7 @@ public class CollisionManager : MonoBehaviour
     {
         // Needs an object named "PlayerPos" in the scene; if none exists this throws before the
         // score is calculated.
-        Transform PlayerPos = GameObject.Find("PlayerPos").gameObject.transform;
+        Transform PlayerPos = GameObject.Find("PlayerPos").transform;
         NinjaMovementScript.Instance.transform.position = PlayerPos.position;
         NinjaMovementScript.Instance.GetComponent<NinjaMovementScript>().PlayerSpeed = 0.0f;
         NinjaMovementScript.Instance.Skater_Girl.GetComponent<Animation>().Stop();
@@ -129,12 +129,12 @@ public class CollisionManager : MonoBehaviour
     {
         // Child indexes 3 and 4 of "GameOver_Ramp" are fixed; reordering that object's children
         // switches the wrong effects.
-        GameObject.Find("GameOver_Ramp").transform.GetChild(3).transform.gameObject.SetActive(false);
+        GameObject.Find("GameOver_Ramp").transform.GetChild(3).gameObject.SetActive(false);
 
     }
     void enableRampPostFX()
     {
-        GameObject.Find("GameOver_Ramp").transform.GetChild(4).transform.gameObject.SetActive(true);
+        GameObject.Find("GameOver_Ramp").transform.GetChild(4).gameObject.SetActive(true);
     }
     void InitiateGameOver()
     {

@@ -120,9 +120,9 @@ public class EventManager : MonoBehaviour {
 			// The outgoing page is deactivated after the 0.3 s tween.
 			WorldLevels [CurrentWorld].DOLocalMoveX (-950, 0.3f);
 			WorldLevels [CurrentWorld+1].localPosition = new Vector3 (950, 0, 0);
-			WorldLevels [CurrentWorld+1].transform.gameObject.SetActive (true);
+			WorldLevels [CurrentWorld+1].gameObject.SetActive (true);
 			WorldLevels [CurrentWorld+1].DOLocalMoveX (0, 0.3f);
-			StartCoroutine ("DisableComponent", WorldLevels [CurrentWorld].transform.gameObject);
+			StartCoroutine ("DisableComponent", WorldLevels [CurrentWorld].gameObject);
 
 			// The index moves on only after the tweens are started, because they use the old
 			// value.
@@ -155,9 +155,9 @@ public class EventManager : MonoBehaviour {
 			// enters from the left.
 			WorldLevels [CurrentWorld].DOLocalMoveX (950, 0.3f);
 			WorldLevels [CurrentWorld-1].localPosition = new Vector3 (-950, 0, 0);
-			WorldLevels [CurrentWorld-1].transform.gameObject.SetActive (true);
+			WorldLevels [CurrentWorld-1].gameObject.SetActive (true);
 			WorldLevels [CurrentWorld-1].DOLocalMoveX (0, 0.3f);
-			StartCoroutine ("DisableComponent", WorldLevels [CurrentWorld].transform.gameObject);
+			StartCoroutine ("DisableComponent", WorldLevels [CurrentWorld].gameObject);
 			switch (CurrentWorld) {
 			case 1:
 				CurrentWorld = 0;

@@ -31,11 +31,11 @@ public class LevelLoader : MonoBehaviour
         {
             if (i + 1 == LevelToLoad)
             {
-                LEVELS.transform.GetChild(i).transform.gameObject.SetActive(true);
+                LEVELS.transform.GetChild(i).gameObject.SetActive(true);
             }
             else
             {
-                LEVELS.transform.GetChild(i).transform.gameObject.SetActive(false);
+                LEVELS.transform.GetChild(i).gameObject.SetActive(false);
             }
         }
         

@@ -36,7 +36,7 @@ public class ScoreManager : MonoBehaviour
         {
             if (SceneManager.GetActiveScene().buildIndex == 3)
             {
-                string bestScore = "Best Score: " + ObscuredPrefs.GetInt((FindAppropriateLevelScores()).ToString()); ;
+                string bestScore = "Best Score: " + ObscuredPrefs.GetInt(FindAppropriateLevelScores());
                 GameplayManager.Instance.GPBestScore.text = bestScore;
                 GameplayManager.Instance.PPBestScore.text = bestScore;
             }
@@ -59,7 +59,7 @@ public class ScoreManager : MonoBehaviour
     }
     void TrackStats()
     {
-        string level = "Level # " + PrefsManager.Instance.GetUnlockedLevels(1).ToString(); ;
+        string level = "Level # " + PrefsManager.Instance.GetUnlockedLevels(1).ToString();
         GameplayManager.Instance.GOLevelNo.text =
         GameplayManager.Instance.GPLevelNo.text =
         GameplayManager.Instance.PPLevelNo.text = level;
@@ -69,7 +69,7 @@ public class ScoreManager : MonoBehaviour
             GameplayManager.Instance.GPCurrentScore.text = GameplayManager.Instance.PPCurrentScore.text =  currentScore;
         }
         GameplayManager.Instance.GMPCurrentScore.text = "Score: " + (railSlideScore + jumpScore).ToString();
-        string bestScore = "Best Score: " + ObscuredPrefs.GetInt((FindAppropriateLevelScores()).ToString()); ;
+        string bestScore = "Best Score: " + ObscuredPrefs.GetInt(FindAppropriateLevelScores());
         GameplayManager.Instance.GPBestScore.text = GameplayManager.Instance.PPBestScore.text = bestScore;
     }
     public void ResetScores()
@@ -81,7 +81,7 @@ public class ScoreManager : MonoBehaviour
         Debug.Log("HIGHEST SCORE OF LEVEL " + PrefsManager.Instance.GetUnlockedLevels(1).ToString() + " OF WORLD " + PrefsManager.Instance.GetUnlockedWorlds() + " is: " + ObscuredPrefs.GetInt(FindAppropriateLevelScores()).ToString());
         if (SceneManager.GetActiveScene().buildIndex == 3)
         {
-            string bestScore = "Best Score: " + ObscuredPrefs.GetInt((FindAppropriateLevelScores()).ToString()); ;
+            string bestScore = "Best Score: " + ObscuredPrefs.GetInt(FindAppropriateLevelScores());
             GameplayManager.Instance.GPBestScore.text = GameplayManager.Instance.PPBestScore.text = GameplayManager.Instance.GOBestScore.text = bestScore;
             // Every reset of the gameplay scene grants five tries.
             GameplayManager.Instance.NoOfTries = 5;
@@ -138,7 +138,7 @@ public class ScoreManager : MonoBehaviour
     }
     void enableMedals(int medals)
     {
-        for (int i = 0; i < (GameplayManager.Instance.GP_Medal).Length; i++)
+        for (int i = 0; i < GameplayManager.Instance.GP_Medal.Length; i++)
         {
             // Any value other than 1, 2 or 3 leaves the medals as they were, but it is still
             // passed on for saving.
@@ -182,7 +182,7 @@ public class ScoreManager : MonoBehaviour
 
     public void ShowPublicMedals(int medals)
     {
-        for (int i = 0; i < (GameplayManager.Instance.GO_Medals).Length; i++)
+        for (int i = 0; i < GameplayManager.Instance.GO_Medals.Length; i++)
         {
             if (medals == 1)
             {

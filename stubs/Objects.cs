@@ -36,7 +36,6 @@ namespace UnityEngine
         public string tag;
         public Transform transform { get; private set; }
         public bool activeSelf { get; private set; } = true;
-        public GameObject gameObject => this;
 
         // A RectTransform among the components becomes the transform, as in Unity.
         public GameObject(string name, params Type[] components)
